@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class BottleBean
+{
+	public string strName;
+	public int iPrice;
+}
