@@ -694,8 +694,8 @@ public class Main_GameManager : MonoBehaviour
         GameObject goFollowParent = new GameObject( "FollowParent" );
         Transform tfFollowParent = goFollowParent.transform;
         tfFollowParent.position = tfNewParent.position;
-        Transform tf = Instantiate( Resources.Load<Transform>( "Prefabs/Dust" ), tfFollowParent );
-		tf.position = Vector3.zero;
+        Transform tfDust = Instantiate( Resources.Load<Transform>( "Prefabs/Dust" ), tfFollowParent );
+		tfDust.position = Vector3.zero;
         tfNewParent.GetComponent<MeshRenderer>().enabled = false;
         Vector3 vtCenter = new Vector3( 0, 18.4f, 0 );
         Camera.main.transform.DOMove( new Vector3( 0, 15.73f, -14.2f ), 1.0f );
@@ -725,7 +725,7 @@ public class Main_GameManager : MonoBehaviour
         }
 
         tfFollowParent.DOMove( vtCenter + new Vector3( 0, 20, 0 ), 2 );
-        tf.DOSpiral( 4, Vector3.up ).OnComplete( () => {
+        tfDust.DOSpiral( 4, Vector3.up ).OnComplete( () => {
             Destroy( tfFollowParent.gameObject );
         });
         return tfNewParent;

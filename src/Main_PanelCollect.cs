@@ -107,6 +107,8 @@ public class Main_PanelCollect : MonoBehaviour {
         int iCount = 0;
         Transform tfParent = GameObject.Find("Canvas/Panel_Collect/Scroll View/Viewport/Content").transform;
         List<LevelBean> listLv = LevelManager._Inst.m_listLevel;
+        mCanvas = GameObject.Find("Canvas").GetComponent<Canvas>();
+        scrollViewArea = GameObject.Find("Canvas/Panel_Collect/Scroll View/Viewport").GetComponent<RectTransform>();
         for (int i = 0; i < listLv.Count; i++) {
             string strName = listLv[i].strName;
             // Only levels with a save file get an item. Passed levels get gray sprites, which
