@@ -463,7 +463,8 @@ public class GameTests : IDisposable
         string[] open = { "tap Canvas/Start/BtnStart", "tap Canvas/LeftBtn_Collect", "wait 3", "tap Canvas/LeftBtn_Collect", "wait 1" };
         string output = Play(open, "show Canvas/Panel_Collect", "tap Canvas/Panel_Collect/BtnClose", "wait 1",
             "show Canvas/Panel_Collect/Scroll View");
-        Assert.Equal(1, output.Split("Panel_Collect pos=(0, 0, 0)").Length - 1);
+        // The tap before the mould landed did nothing: the list was built once.
+        Assert.Equal(1, output.Split("Product_Carrot sprite").Length - 1);
         Assert.Contains("Product_Carrot sprite=gray_collect1 pos=(0, 0, 0)\n          Product sprite=gray_Product_Carrot", output.Replace("\r", ""));
         Assert.Contains("Product_Paw sprite=collect1 pos=(0, 0, 0)\n          Product sprite=Product_Paw", output.Replace("\r", ""));
         Assert.DoesNotContain("Product_Paw", output.Substring(output.LastIndexOf("Scroll View")));
