@@ -138,7 +138,7 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled = true;
-        public Bounds bounds { get { return Physics.BoundsOf(transform); } }
+        internal Bounds bounds { get { return Physics.BoundsOf(transform); } }
     }
 
     public class MeshCollider : Collider

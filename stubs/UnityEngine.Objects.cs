@@ -43,8 +43,6 @@ namespace UnityEngine
             Engine.s_keep.Add(go);
         }
 
-        public static T Instantiate<T>(T original) where T : Object { return Instantiate(original, null); }
-
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             GameObject src = original as GameObject ?? ((Component)(Object)original).gameObject;
@@ -93,7 +91,7 @@ namespace UnityEngine
         public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return m_bActive; } }
 
-        public bool activeInHierarchy
+        internal bool activeInHierarchy
         {
             get { return m_bActive && (m_tf.m_parent == null || m_tf.m_parent.gameObject.activeInHierarchy); }
         }
@@ -220,8 +218,6 @@ namespace UnityEngine
         public int childCount { get { return m_children.Count; } }
         public Transform GetChild(int index) { return m_children[index]; }
 
-        public Vector3 eulerAngles { get { return localEulerAngles; } set { localEulerAngles = value; } }
-
         public Vector3 lossyScale
         {
             get { return m_parent == null ? localScale : Vector3.Scale(m_parent.lossyScale, localScale); }
@@ -297,7 +293,7 @@ namespace UnityEngine
 
     public class RectTransform : Transform
     {
-        public Vector2 sizeDelta = new Vector2(100, 100);
+        internal Vector2 sizeDelta = new Vector2(100, 100);
         public Vector2 pivot = new Vector2(0.5f, 0.5f);
 
         public Vector2 anchoredPosition
