@@ -85,9 +85,10 @@ public static class Player
                 {
                     foreach (GameObject root in Engine.s_roots.ToArray()) Engine.Show(root, 0, output);
                 }
-                else if (Find(rest) != null)
+                else
                 {
-                    Engine.Show(GameObject.Find(rest), 0, output);
+                    GameObject shown = Find(rest);
+                    if (shown != null) Engine.Show(shown, 0, output);
                 }
                 return true;
             default:

@@ -61,7 +61,7 @@ namespace UnityEngine
             foreach (GameObject go in Engine.AllObjects())
             {
                 if (go is T) list.Add((T)(Object)go);
-                foreach (Component c in go.m_comps) if (c is T) list.Add((T)(Object)c);
+                list.AddRange(go.GetComponents<T>());
             }
             return list.ToArray();
         }
@@ -135,7 +135,7 @@ namespace UnityEngine
         static void CollectInChildren<T>(GameObject go, List<T> list)
         {
             if (!go.m_bActive) return;
-            foreach (Component c in go.m_comps) if (c is T) list.Add((T)(object)c);
+            list.AddRange(go.GetComponents<T>());
             foreach (Transform child in go.m_tf.m_children) CollectInChildren(child.gameObject, list);
         }
 
