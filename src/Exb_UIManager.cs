@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -161,9 +160,10 @@ public class Exb_UIManager : MonoBehaviour
         return go_mould.transform;
     }
 
-    void DoRewardAdShow()
+    IEnumerator DoRewardAdShow()
     {
-        // At most six checks 500 ms apart, up to 3 s, then the ad is shown either way.
+        // At most six checks 500 ms apart, up to 3 s, then the ad is shown either way. The waits
+        // yield, so the frames and the ad's loading go on; a scene load meanwhile ends them.
         while (retryCount > 0)
         {
             retryCount--;
@@ -171,7 +171,7 @@ public class Exb_UIManager : MonoBehaviour
             {
                 break;
             }
-            Thread.Sleep(500);   // millsecond
+            yield return new WaitForSeconds(0.5f);
         }
 
         Pangolin._inst.ShowExpressRewardAd();
@@ -185,7 +185,7 @@ public class Exb_UIManager : MonoBehaviour
 
     public void OnReplay()
     {
-        DoRewardAdShow();
+        StartCoroutine(DoRewardAdShow());
 
         G_Communication.strReplayName = m_productName;
         Destroy(GameObject.Find("G_SoundManger"));

@@ -11,7 +11,11 @@ public class Index_UIManager : MonoBehaviour
     [HideInInspector]
     public Acv_Player m_player = new Acv_Player();
 
-    AsyncOperation m_async;
+    /// <summary>
+    /// The preload of MainScene. It is kept across visits: a load held back here blocks every later
+    /// one, so a return from the store or collection reuses it until it is done.
+    /// </summary>
+    static AsyncOperation m_async;
     [HideInInspector]
     public static bool m_bStart = false;
 
@@ -65,7 +69,11 @@ public class Index_UIManager : MonoBehaviour
     {
         yield return null;
 
-        AsyncOperation asyncOperation = SceneManager.LoadSceneAsync("MainScene");
+        if (m_async == null || m_async.isDone)
+        {
+            m_async = SceneManager.LoadSceneAsync("MainScene");
+        }
+        AsyncOperation asyncOperation = m_async;
 
         //不允许马上转到场景，保证>=0.9
         asyncOperation.allowSceneActivation = false;

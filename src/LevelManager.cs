@@ -426,12 +426,12 @@ public class LevelManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Level numbers run from 1 to GetLevelCount(). Only values above the count are rejected here,
+    /// Level numbers run from 1 to GetLevelCount(). Values outside that range are rejected here,
     /// and the caller gets false with the current level unchanged.
     /// </summary>
     public bool SetLevelIndex(int iLevel)
     {
-        if (iLevel > m_listLevel.Count)
+        if (iLevel > m_listLevel.Count || iLevel < 1)
             return false;
         else
         {

@@ -77,9 +77,10 @@ public class Main_Liquid : MonoBehaviour {
             if (!Main_MouldController._inst.IsLiquidStepFinished()) {
                 // Once the current layer can advance, this counter adds frame time on every
                 // collision callback. After 2 seconds in total, the next layer's colliders are
-                // enabled.
+                // enabled and the counter starts again for that layer.
                 m_fLayerDelayCounter += Time.deltaTime;
                 if (m_fLayerDelayCounter >= 2) {
+                    m_fLayerDelayCounter = 0;
                     Main_MouldController._inst.SetLiquidStep(Main_MouldController._inst.GetCurrentLiquidStep() + 1);
                 }
             } else {

@@ -151,7 +151,7 @@ public class Main_MouldController : MonoBehaviour {
         InitObjs();
 
         for (int i = 0; i < m_tfLiquidReminder.childCount; i++) {
-            m_tfLiquidReminder.GetChild(i).gameObject.SetActive(false);
+            m_tfLiquidReminder.GetChild(i).gameObject.SetActive(i == iLayer);
         }
     }
 

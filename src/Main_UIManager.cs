@@ -5,7 +5,7 @@
  * reload. m_bBtnActive blocks colour picks after the dryer is placed until StartNext resets it.
  * m_bReplay makes the level after a replay return to saved progress.
  */
-using System.Threading;
+using System.Collections;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -116,12 +116,12 @@ public class Main_UIManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Polls up to retryCount times, sleeping 500 ms on the calling thread after each check that
-    /// finds no loaded ad. From a count of 6 it waits at most 3 seconds. The ad is shown whether or
+    /// Polls up to retryCount times, yielding 500 ms to the frames after each check that finds no
+    /// loaded ad. From a count of 6 it waits at most 3 seconds. The ad is shown whether or
     /// not a load was seen, and the next one is requested at once. The shared counters are then
-    /// reset for the next call.
+    /// reset for the next call. A scene load during the waits ends them, with no ad.
     /// </summary>
-    private void DoRewardAdShow()
+    private IEnumerator DoRewardAdShow()
     {
         // 重试加载广告
         while(Main_GameManager.retryCount > 0)
@@ -131,7 +131,7 @@ public class Main_UIManager : MonoBehaviour
             {
                 break;
             }
-            Thread.Sleep(500);
+            yield return new WaitForSeconds(0.5f);
         }
         Pangolin._inst.ShowExpressRewardAd();
         Pangolin._inst.LoadExpressRewardAd();
@@ -141,7 +141,7 @@ public class Main_UIManager : MonoBehaviour
 
     public void OnNextWithAd()
     {
-        DoRewardAdShow();
+        StartCoroutine(DoRewardAdShow());
 
         GameObject.Find("Canvas").transform.Find("LvBtns").gameObject.SetActive(false);
         // Integer division drops the remainder first: 95 praise gives 95 / 30 = 3, tripled to 9
@@ -179,7 +179,7 @@ public class Main_UIManager : MonoBehaviour
 
     public void OnPass()
     {
-        DoRewardAdShow();
+        StartCoroutine(DoRewardAdShow());
 
         LevelBean levelInfo = LevelManager._Inst.GetCurrentLevelInfo();
         Acv_Product ap = new Acv_Product();

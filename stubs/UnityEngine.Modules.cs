@@ -451,7 +451,7 @@ namespace UnityEngine
         internal bool m_bDone;
 
         public bool allowSceneActivation { get; set; }
-        public float progress { get { return m_bDone ? 1 : 0.9f; } }
+        public float progress { get { return m_bDone ? 1 : Engine.s_asyncOps.IndexOf(this) == 0 ? 0.9f : 0; } }
         public bool isDone { get { return m_bDone; } }
     }
 }

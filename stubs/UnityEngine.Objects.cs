@@ -343,4 +343,17 @@ namespace UnityEngine
         internal IEnumerator m_routine;
         internal int m_iFrame;
     }
+
+    /// <summary>
+    /// Yielded by a coroutine: its next step waits until that many seconds of frames have run.
+    /// </summary>
+    public sealed class WaitForSeconds
+    {
+        internal int m_iDue;
+
+        public WaitForSeconds(float seconds)
+        {
+            m_iDue = Engine.s_iFrame + Engine.FramesOf(seconds);
+        }
+    }
 }

@@ -111,8 +111,8 @@ namespace UnityEngine.SceneManagement
         }
 
         /// <summary>
-        /// Ready at once (progress 0.9); loads at the end of the first frame in which
-        /// allowSceneActivation is true.
+        /// Ready (progress 0.9) once every earlier async load is done; loads at the end of the first
+        /// frame in which it is ready and allowSceneActivation is true. Scene loads do not cancel it.
         /// </summary>
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -54,6 +55,7 @@ public class GameTests : IDisposable
         G_Communication.strReplayName = null;
         G_Communication.strFileName = null;
         Main_GameManager.playCount = 0;
+        typeof(Index_UIManager).GetField("m_async", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         StringWriter output = new StringWriter();
         Player.Run(new StringReader(string.Join("\n", Join(commands))), output);
         string text = output.ToString();
@@ -149,6 +151,8 @@ public class GameTests : IDisposable
 
         Assert.Contains("scene: StoreScene", Play("tap Canvas/Store/BtnStore"));
         Assert.Equal("index", G_Communication.strFrom);
+        // Back from the store, the held preload of MainScene is the one that Start lets through.
+        Assert.Contains("Level text=\"关卡 1\"", Play("tap Canvas/Store/BtnStore", "tap Canvas/BtnBack", "tap Canvas/Start/BtnStart", "show Canvas/Level"));
         Assert.Contains("scene: CollectScene", Play("tap Canvas/Exhibition/BtnExhibition"));
         Assert.Equal("index", G_Communication.strFrom);
         Assert.EndsWith("quit" + Environment.NewLine, Play("tap Canvas/Exit/BtnExit", "show"));
@@ -182,6 +186,10 @@ public class GameTests : IDisposable
         Transform colliders = GameObject.Find("Containers/Mould/Mould_Icecream/LiquidCollider").transform;
         Assert.All(Children(colliders.GetChild(0)), tf => Assert.True(tf.GetComponent<MeshCollider>().enabled));
         Assert.All(Children(colliders.GetChild(1)), tf => Assert.False(tf.GetComponent<MeshCollider>().enabled));
+        // The reminder shows layer 0 only.
+        Transform reminder = GameObject.Find("Containers/Mould/Mould_Icecream/LiquidReminder").transform;
+        Assert.True(reminder.GetChild(0).gameObject.activeSelf);
+        Assert.False(reminder.GetChild(1).gameObject.activeSelf);
         Assert.True(Pangolin._inst.isExpressRewardAdLoaded());
     }
 
