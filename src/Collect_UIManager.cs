@@ -65,7 +65,7 @@ public class Collect_UIManager : MonoBehaviour
             // Only levels with a saved ".lv" file get an item; null means never saved.
             Acv_Product pt = Acv_SaveManager.Load(levelName+".lv");
             if (pt != null) {
-                GameObject model_item = (GameObject)Instantiate(Resources.Load<GameObject>("Prefabs/CollectItem"), contentTran);
+                GameObject model_item = Instantiate(Resources.Load<GameObject>("Prefabs/CollectItem"), contentTran);
                 model_item.name = "Product_"+ levelName;
                 // This path lookup only works after the rename above.
                 GameObject.Find("Canvas/Scroll View/Viewport/Content/Product_"+levelName+"/Product").GetComponent<Image>().overrideSprite = Resources.Load<Sprite>("Imgs/CollectProduct/Product_"+ levelName);

@@ -463,7 +463,6 @@ public class Comm_Color
 		// The fallback is built fresh on every miss. The three-argument constructor gives alpha 1,
 		// so the result is opaque black rather than transparent. Callers cannot tell a missing
 		// name from a lookup apart except by this exact value.
-		Color color = new Color(0, 0, 0);
-		return color;
+		return new Color(0, 0, 0);
 	}
 }

@@ -50,10 +50,10 @@ public class Exb_UIManager : MonoBehaviour
 
         SetBg();
 
-        Acv_Product product = Acv_SaveManager.Load(name + ".lv"); ;
+        Acv_Product product = Acv_SaveManager.Load(name + ".lv");
 
         //产品“模板”
-        GameObject go_mould = (GameObject)Instantiate(Resources.Load<GameObject>("Model/Mould/Mould_" + name), GameObject.Find("MainProduct").transform);
+        GameObject go_mould = Instantiate(Resources.Load<GameObject>("Model/Mould/Mould_" + name), GameObject.Find("MainProduct").transform);
         go_mould.name = "Mould_" + name;
         go_mould.GetComponent<Rigidbody>().isKinematic = true;
         go_mould.AddComponent<Comm_DragSelfRound>();
@@ -101,7 +101,7 @@ public class Exb_UIManager : MonoBehaviour
         foreach (Transform tf in tf_toolsReminder)
         {
             string strName = tf.name;
-            GameObject go_tool = (GameObject)Instantiate(Resources.Load<GameObject>("Model/Tools/" + name + "/" + strName), tf_tools);
+            GameObject go_tool = Instantiate(Resources.Load<GameObject>("Model/Tools/" + name + "/" + strName), tf_tools);
             go_tool.name = strName;
             go_tool.transform.position = tf.position;
             // The collider is off so the displayed tool can't be hit.
@@ -110,7 +110,7 @@ public class Exb_UIManager : MonoBehaviour
 
 
         //Ref
-        Transform tf_ref = (Transform)Instantiate(Resources.Load<Transform>("Model/Ref/Ref_" + name), GameObject.Find("MainProduct").transform);
+        Transform tf_ref = Instantiate(Resources.Load<Transform>("Model/Ref/Ref_" + name), GameObject.Find("MainProduct").transform);
         tf_ref.localScale = new Vector3(0.6f, 0.6f, 0.6f);
         tf_ref.position = Vector3.zero;
         tf_ref.gameObject.AddComponent<Comm_DragSelfRound>();
@@ -127,7 +127,7 @@ public class Exb_UIManager : MonoBehaviour
             tf_liquid.position -= new Vector3(0, height/2, 0);
         }
 
-        if (!!tf_tools)
+        if (tf_tools)
         {
             tf_tools.SetParent(tf_ref);
             if (name != "MilkTea")

@@ -55,8 +55,7 @@ public class Main_ColorBottleController : MonoBehaviour
         main1.startColor = startColor1;
         main1.startLifetime = 1.0f;
         var collision = m_particle.collision;
-        string[] ss = new string[] { "Liquid" };
-        collision.collidesWith = LayerMask.GetMask(ss);
+        collision.collidesWith = LayerMask.GetMask("Liquid");
         main1.simulationSpeed = 1.0f;
 
         // The second system is the visible paint: opaque, lasting 60 s, and colliding with Ground.
@@ -66,8 +65,7 @@ public class Main_ColorBottleController : MonoBehaviour
         main2.startColor = startColor2;
         main2.startLifetime = 60.0f;
         var collision2 = m_particle2.collision;
-        string[] ss2 = new string[] { "Ground" };
-        collision2.collidesWith = LayerMask.GetMask(ss2);
+        collision2.collidesWith = LayerMask.GetMask("Ground");
         main2.simulationSpeed = 1.0f;
 
         var emitter2 = m_particle2.trigger;
@@ -162,7 +160,7 @@ public class Main_ColorBottleController : MonoBehaviour
             if (m_fGuideCounter>=3)
             {
                 Transform tf = Main_MouldController._inst.GetGuideObj();
-                if (!!tf)
+                if (tf)
                 {
                     Main_GameManager._inst.SetGuid(tf.position);
                 }
@@ -190,7 +188,7 @@ public class Main_ColorBottleController : MonoBehaviour
         if (m_bCanExpend)
         {
             m_bCanExpend = false;
-            Camera.main.transform.GetComponent<Camera>().DOFieldOfView(55f, 1).OnComplete(()=>m_bCanExpend=true);
+            Camera.main.DOFieldOfView(55f, 1).OnComplete(()=>m_bCanExpend=true);
         }
     }
 
@@ -199,7 +197,7 @@ public class Main_ColorBottleController : MonoBehaviour
         if (m_bCanShrink)
         {
             m_bCanShrink = false;
-            Camera.main.transform.GetComponent<Camera>().DOFieldOfView(60f, 1).OnComplete(()=>m_bCanShrink=true);
+            Camera.main.DOFieldOfView(60f, 1).OnComplete(()=>m_bCanShrink=true);
         }
         m_bCount = false;
 

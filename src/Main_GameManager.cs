@@ -93,7 +93,7 @@ public class Main_GameManager : MonoBehaviour
 		SetWallBg( levelInfo );
 		// The mould must exist before SetColorBtns and SetRefModel run, and before any bottle is
 		// placed, because SetBottle reads "Containers/Mould" child 0 for its height.
-		Transform tfMould = SetMainMould( levelInfo );
+		SetMainMould( levelInfo );
 		SetColorBtns( levelInfo );
 		SetRefModel( levelInfo );
 		SetCamera( levelInfo );
@@ -371,7 +371,7 @@ public class Main_GameManager : MonoBehaviour
 				// The bottle found by name takes the current bottle's position before it becomes
 				// the current one. m_currentColorBottle must be non-null here.
 				goContainer.transform.GetChild(i).position = m_currentColorBottle.transform.position;
-                goContainer.transform.GetChild(i).transform.DOScale( 1.3f, 0.5f ).OnComplete( ()=>{
+                goContainer.transform.GetChild(i).DOScale( 1.3f, 0.5f ).OnComplete( ()=>{
                     m_bCanClick = true;
                 });
                 m_currentColorBottle = goContainer.transform.GetChild( i ).gameObject;
@@ -483,7 +483,7 @@ public class Main_GameManager : MonoBehaviour
 		// container along with any bottles still tweening.
 		foreach( Transform tf in goCp.transform )
 		{
-			tf.transform.DOScale( 0, 0.4f ).OnComplete( () => {
+			tf.DOScale( 0, 0.4f ).OnComplete( () => {
 				Destroy( goCp );
 			});
 		}
@@ -534,13 +534,13 @@ public class Main_GameManager : MonoBehaviour
                 Color col = tfLiquid.GetComponent<MeshRenderer>().material.color;
                 // Each channel is rounded to 0 or 1 before comparing. For example, r = 0.6 becomes
                 // 1 and r = 0.4 becomes 0, so only the coarse hue has to match.
-                col.r = (float)System.Math.Round( (double)col.r, 0 );
-                col.g = (float)System.Math.Round( (double)col.g, 0 );
-                col.b = (float)System.Math.Round( (double)col.b, 0 );
+                col.r = (float)System.Math.Round( col.r, 0 );
+                col.g = (float)System.Math.Round( col.g, 0 );
+                col.b = (float)System.Math.Round( col.b, 0 );
                 Color co = refs[ iIndex ];
-                co.r = (float)System.Math.Round( (double)refs[iIndex].r, 0 );
-                co.g = (float)System.Math.Round( (double)refs[ iIndex ].g, 0 );
-                co.b = (float)System.Math.Round( (double)refs[ iIndex ].b, 0 );
+                co.r = (float)System.Math.Round( refs[iIndex].r, 0 );
+                co.g = (float)System.Math.Round( refs[ iIndex ].g, 0 );
+                co.b = (float)System.Math.Round( refs[ iIndex ].b, 0 );
                 if( col != co )
                 {
                     iCorrelationColorCount ++;
@@ -556,10 +556,10 @@ public class Main_GameManager : MonoBehaviour
         int iColorCorrelation = refs.Count - iCorrelationColorCount;
         // The colour score is the percentage of matching pieces. With 4 refs and 1 mismatch, it is
         // (4 - 1) / 4 * 100 = 75.
-        cor.colorCorrelation = (int)(((float)iColorCorrelation / (float)refs.Count) * 100);
+        cor.colorCorrelation = (int)(((float)iColorCorrelation / refs.Count) * 100);
 
         //Model
-        int iModelCorrelation = (int)( (1.0f - (float)fHeightCompare / (float)refs.Count ) * 100 );
+        int iModelCorrelation = (int)( (1.0f - fHeightCompare / refs.Count ) * 100 );
         cor.modelCorrelation = iModelCorrelation;
 
 		return cor;
@@ -642,9 +642,9 @@ public class Main_GameManager : MonoBehaviour
                 //save liquid
                 Acv_Liquid liquid = new Acv_Liquid();
                 liquid.strName = tf.name;
-                liquid.r = System.Math.Round( (double)ColColor.r, 3 );
-                liquid.g = System.Math.Round( (double)ColColor.g, 3 );
-                liquid.b = System.Math.Round( (double)ColColor.b, 3 );
+                liquid.r = System.Math.Round( ColColor.r, 3 );
+                liquid.g = System.Math.Round( ColColor.g, 3 );
+                liquid.b = System.Math.Round( ColColor.b, 3 );
                 liquid.scaleY = value;
 
                 layer.listLiquid.Add( liquid );
@@ -658,7 +658,7 @@ public class Main_GameManager : MonoBehaviour
         ps.colorCorrelation = cor.colorCorrelation;
 
         //计算评价值
-        float fStarCount = (float)( cor.colorCorrelation + cor.modelCorrelation ) / 200.0f;
+        float fStarCount = ( cor.colorCorrelation + cor.modelCorrelation ) / 200.0f;
         m_iPraise = (int)(fStarCount * 100);
 
         ps.bPass = false;
@@ -747,7 +747,7 @@ public class Main_GameManager : MonoBehaviour
         GameObject tfLove = GameObject.Find( "Containers/Love" );
         if( tfLove )
         {
-            ParticleSystem.EmissionModule ptEmission = tfLove.transform.GetComponent<ParticleSystem>().emission;
+            ParticleSystem.EmissionModule ptEmission = tfLove.GetComponent<ParticleSystem>().emission;
             ptEmission.enabled = false;
             GameObject goBtns = GameObject.Find( "Canvas" ).transform.Find( "LvBtns" ).gameObject;
             goBtns.SetActive( true );

@@ -134,10 +134,9 @@ public class Main_MouldController : MonoBehaviour {
         // layer.
         foreach (Transform tfLayer in m_tfLiquidCollider) {
             foreach (Transform tfCollider in tfLayer) {
-                Component compo = tfCollider;
-                compo.GetComponent<MeshCollider>().convex = false;
-                compo.GetComponent<MeshCollider>().enabled = false;
-                compo.GetComponent<MeshCollider>().enabled = true;
+                tfCollider.GetComponent<MeshCollider>().convex = false;
+                tfCollider.GetComponent<MeshCollider>().enabled = false;
+                tfCollider.GetComponent<MeshCollider>().enabled = true;
             }
         }
         SetLiquidStep(0);
@@ -182,7 +181,7 @@ public class Main_MouldController : MonoBehaviour {
                 string[] strArr = transform.name.Split('_');
                 GameObject go = GameObject.Instantiate(Resources.Load<GameObject>("Model/Tools/" + strArr[1] + "/" + tfReminder.GetChild(i).name), tfTools);
                 go.name = tfReminder.GetChild(i).name;
-                go.transform.position = new Vector3(3, m_fH, tfReminder.GetChild(i).transform.position.z - 0.5f);
+                go.transform.position = new Vector3(3, m_fH, tfReminder.GetChild(i).position.z - 0.5f);
                 go.transform.localScale = Vector3.zero;
                 go.transform.DOScale(1, 0.5f);
                 return true;

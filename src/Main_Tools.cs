@@ -74,7 +74,6 @@ public class Main_Tools : MonoBehaviour {
 
     void OnDrag(Gesture g)
     {
-		Vector3 tempVec = new Vector3(g.deltaPosition.x * m_speed, g.deltaPosition.y * m_speed, 0);
-		transform.position += tempVec;
+		transform.position += new Vector3(g.deltaPosition.x * m_speed, g.deltaPosition.y * m_speed, 0);
 	}
 }
