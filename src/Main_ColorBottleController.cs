@@ -41,9 +41,9 @@ public class Main_ColorBottleController : MonoBehaviour
             // Relies on hierarchy order: parts[1] is the second particle system found, drawn at
             // order 0 in plain unlit colour at one tenth scale.
             var parts = this.transform.GetComponentsInChildren<ParticleSystem>();
-            var mtGo = parts[1].GetComponent<Renderer>();
-            mtGo.sortingOrder = 0;
-            mtGo.material.shader = Shader.Find("Unlit/Color");
+            var mtRenderer = parts[1].GetComponent<Renderer>();
+            mtRenderer.sortingOrder = 0;
+            mtRenderer.material.shader = Shader.Find("Unlit/Color");
             parts[1].GetComponent<Transform>().localScale = new Vector3(0.1f, 0.1f, 0.1f);
         }
 
@@ -162,7 +162,7 @@ public class Main_ColorBottleController : MonoBehaviour
                 Transform tf = Main_MouldController._inst.GetGuideObj();
                 if (tf)
                 {
-                    Main_GameManager._inst.SetGuid(tf.position);
+                    Main_GameManager._inst.SetGuide(tf.position);
                 }
 
                 m_fGuideCounter = 0f;

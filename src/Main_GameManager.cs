@@ -744,10 +744,10 @@ public class Main_GameManager : MonoBehaviour
     }
     private void StopShowLove()
     {
-        GameObject tfLove = GameObject.Find( "Containers/Love" );
-        if( tfLove )
+        GameObject goLove = GameObject.Find( "Containers/Love" );
+        if( goLove )
         {
-            ParticleSystem.EmissionModule ptEmission = tfLove.GetComponent<ParticleSystem>().emission;
+            ParticleSystem.EmissionModule ptEmission = goLove.GetComponent<ParticleSystem>().emission;
             ptEmission.enabled = false;
             GameObject goBtns = GameObject.Find( "Canvas" ).transform.Find( "LvBtns" ).gameObject;
             goBtns.SetActive( true );
@@ -845,7 +845,7 @@ public class Main_GameManager : MonoBehaviour
         return m_currentColorBottle.transform;
     }
 
-    public void SetGuid( Vector3 vtPos )
+    public void SetGuide( Vector3 vtPos )
     {
         // m_bCanHand allows one guide hand at a time. It is set back to true only after the final
         // fade, when the hand is destroyed.

@@ -31,7 +31,7 @@ public class Main_Liquid : MonoBehaviour {
         // _Value uses the same units as the renderer's world height, so a section is full once
         // _Value reaches that height.
         m_maxLiquid = fH;
-        // The fill starts just below zero, so HasLiqiuid and IsFull are both false until paint
+        // The fill starts just below zero, so HasLiquid and IsFull are both false until paint
         // lands.
         m_minLiquid = -0.011f;
         m_mtMapping.SetFloat("_Value", m_minLiquid);
@@ -150,7 +150,7 @@ public class Main_Liquid : MonoBehaviour {
     /// 是否有液态
     /// </summary>
     /// <returns></returns>
-    public bool HasLiqiuid() {
+    public bool HasLiquid() {
         // Half of the maximum counts as having liquid. The top layer only needs this much to
         // advance.
         if (m_mtMapping.GetFloat("_Value") >= m_maxLiquid * 0.5f) {

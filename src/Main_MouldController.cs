@@ -263,7 +263,7 @@ public class Main_MouldController : MonoBehaviour {
     public bool IsAllHasLiquid() {
         // Only the sections of the current layer are checked.
         foreach (Transform tf in m_tfLiquidCollider.GetChild(m_iCurrentLiquidStep)) {
-            if (!tf.GetComponent<Main_Liquid>().HasLiqiuid()) {
+            if (!tf.GetComponent<Main_Liquid>().HasLiquid()) {
                 return false;
             }
         }

@@ -77,13 +77,13 @@ public class Main_PanelStore : MonoBehaviour
 
     private void ProcessEvent(Transform tf)
     {
-        Transform ft = GameObject.Find("Canvas/Panel_Store/Scroll View/Viewport/Content").transform;
+        Transform tfContent = GameObject.Find("Canvas/Panel_Store/Scroll View/Viewport/Content").transform;
         // A hidden Btn marks an owned bottle, which only needs its border moved and the selection
         // saved.
         if (!tf.Find("Btn").gameObject.activeSelf)
         {
             // Assumes the current strBottle names an item under Content.
-            ft.Find(Index_UIManager._inst.m_player.strBottle).Find("Border").gameObject.SetActive(false);
+            tfContent.Find(Index_UIManager._inst.m_player.strBottle).Find("Border").gameObject.SetActive(false);
             tf.Find("Border").gameObject.SetActive(true);
             Index_UIManager._inst.m_player.strBottle = tf.name;
             ClearOld();
@@ -97,7 +97,7 @@ public class Main_PanelStore : MonoBehaviour
             // every unowned item priced above 200.
             if (count <= Index_UIManager._inst.m_player.coins)
             {
-                ft.Find(Index_UIManager._inst.m_player.strBottle).Find("Border").gameObject.SetActive(false);
+                tfContent.Find(Index_UIManager._inst.m_player.strBottle).Find("Border").gameObject.SetActive(false);
                 tf.Find("Border").gameObject.SetActive(true);
                 Index_UIManager._inst.m_player.strBottle = tf.name;
                 ClearOld();
@@ -113,8 +113,8 @@ public class Main_PanelStore : MonoBehaviour
 
     private void ReflushBtn()
     {
-        Transform ft = GameObject.Find("Canvas/Panel_Store/Scroll View/Viewport/Content").transform;
-       foreach(Transform tf in ft)
+        Transform tfContent = GameObject.Find("Canvas/Panel_Store/Scroll View/Viewport/Content").transform;
+       foreach(Transform tf in tfContent)
         {
             // Only visible buttons, meaning unowned items, are checked; this only ever sets the
             // insufficient sprite and never restores the normal one.
@@ -147,13 +147,13 @@ public class Main_PanelStore : MonoBehaviour
     /// </summary>
     private void ClearOld()
     {
-        GameObject goTop420 = GameObject.Find("Canvas/Color/Top");
-        GameObject goBottom420 = GameObject.Find("Canvas/Color/Bottom");
-        foreach (Transform child in goTop420.transform)
+        GameObject goTop = GameObject.Find("Canvas/Color/Top");
+        GameObject goBottom = GameObject.Find("Canvas/Color/Bottom");
+        foreach (Transform child in goTop.transform)
         {
             child.GetChild(0).gameObject.SetActive(false);
         }
-        foreach (Transform child in goBottom420.transform)
+        foreach (Transform child in goBottom.transform)
         {
             child.GetChild(0).gameObject.SetActive(false);
         }

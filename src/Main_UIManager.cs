@@ -49,8 +49,8 @@ public class Main_UIManager : MonoBehaviour
         }
         Main_GameManager._inst.StartLevel(iLv);
 
-		GameObject optionMask = GameObject.Find("Canvas/Panel_Option");
-		m_aniOption = optionMask.GetComponent<Animator>();
+		GameObject goOption = GameObject.Find("Canvas/Panel_Option");
+		m_aniOption = goOption.GetComponent<Animator>();
     }
 
     void Update()

@@ -137,7 +137,7 @@ public class GameTests : IDisposable
     }
     #endregion
 
-    #region title screen (job 1)
+    #region title screen
     [Fact]
     public void TitleScreenLoadsThePlayerAndOpensEachScene()
     {
@@ -167,7 +167,7 @@ public class GameTests : IDisposable
     }
     #endregion
 
-    #region level start (job 2)
+    #region level start
     [Fact]
     public void LevelStartsAfterTheSavedLevels()
     {
@@ -231,7 +231,7 @@ public class GameTests : IDisposable
     }
     #endregion
 
-    #region colour pick (job 3)
+    #region colour pick
     [Fact]
     public void PickingAColourShowsItsMarkerAndBottle()
     {
@@ -250,7 +250,7 @@ public class GameTests : IDisposable
     }
     #endregion
 
-    #region pouring (job 4)
+    #region pouring
     [Fact]
     public void PouringFillsThePiecesLayerByLayer()
     {
@@ -317,7 +317,7 @@ public class GameTests : IDisposable
     }
     #endregion
 
-    #region drying and tools (jobs 5, 6)
+    #region drying and tools
     [Fact]
     public void DryingFillsTheBarThenShowsDone()
     {
@@ -364,7 +364,7 @@ public class GameTests : IDisposable
     }
     #endregion
 
-    #region score, pass and replay (jobs 7, 8)
+    #region score, pass and replay
     [Fact]
     public void DoneSavesTheProductAndNextPaysCoins()
     {
@@ -439,7 +439,7 @@ public class GameTests : IDisposable
     }
     #endregion
 
-    #region panels (jobs 9, 10, 11, 14)
+    #region panels
     [Fact]
     public void OptionsToggleAndHoldAfterARestart()
     {
@@ -529,7 +529,7 @@ public class GameTests : IDisposable
     }
     #endregion
 
-    #region other scenes (jobs 11, 12, 13)
+    #region other scenes
     [Fact]
     public void StoreSceneBuysWhenCoinsSufficeAndGoesBackByWhereItCameFrom()
     {
