@@ -40,11 +40,11 @@ public class LevelManager : MonoBehaviour {
         //第1关
         string[] mini = { "carrot_orange", "carrot_green"};
         // Passing null here leaves listMini empty, and the array named mini goes into listNormal.
-        AddLevel("Bg3", "Carrot", null, mini, 0);
+        AddLevel("Bg3", "Carrot", null, mini, LevelBean.Default);
 
         //第2关
         string[] mini2 = { "paw_yellow", "paw_orange" };
-        AddLevel("Bg4", "Paw", null, mini2, 0);
+        AddLevel("Bg4", "Paw", null, mini2, LevelBean.Default);
 
         //第3关
         string[] mini3 = { "cat_orange", "cat_orange_1" };
@@ -54,16 +54,16 @@ public class LevelManager : MonoBehaviour {
         //第4关
         string[] mini4 = { "watermelon_red" };
         string[] normal4 = { "watermelon_black", "watermelon_green" };
-        // LevelBean.Top selects the other camera placement. Levels passing 0 use the default one.
+        // LevelBean.Top selects the other camera placement; LevelBean.Default keeps the default one.
         AddLevel("Bg3", "Watermelon", normal4, mini4, LevelBean.Top);
 
         //第5关
         string[] mini5 = { "milktea_pink", "milktea_red", "milktea_brown" };
-        AddLevel("Bg2", "MilkTea", null, mini5, 0);
+        AddLevel("Bg2", "MilkTea", null, mini5, LevelBean.Default);
 
         //第6关
         string[] mini6 = { "house_pink", "house_yellow", "house_purple", "house_orange" };
-        AddLevel("Bg4", "House", null, mini6, 0);
+        AddLevel("Bg4", "House", null, mini6, LevelBean.Default);
 
         //第7关
         string[] mini7 = { "icecream_yellow" };
@@ -78,7 +78,7 @@ public class LevelManager : MonoBehaviour {
         //第9关
         string[] mini9 = { "bear_red" };
         string[] normal9 = { "bear_brown"};
-        AddLevel("Bg1", "Bear", normal9, mini9, 0);
+        AddLevel("Bg1", "Bear", normal9, mini9, LevelBean.Default);
 
         //第10关
         string[] mini10 = { "dress_red", "dress_blue", "dress_pink" };
@@ -87,7 +87,7 @@ public class LevelManager : MonoBehaviour {
 
         //第11关
         string[] mini11 = { "candy_blue", "candy_green", "candy_yellow", "candy_pink" };
-        AddLevel("Bg1", "Candy", null, mini11, 0);
+        AddLevel("Bg1", "Candy", null, mini11, LevelBean.Default);
 
         //第12关
         string[] mini12 = { "rainbow_blue" };
@@ -102,7 +102,7 @@ public class LevelManager : MonoBehaviour {
         //14
         string[] mini14 = { "flipflops_green", "flipflops_blue" };
         string[] normal14 = { "flipflops_pink" };
-        AddLevel("Bg1", "Flipflops", normal14, mini14, 0);
+        AddLevel("Bg1", "Flipflops", normal14, mini14, LevelBean.Default);
 
         //15
         string[] mini15 = { "hat_pink", "hat_yellow", "hat_blue", "hat_orange" };
@@ -113,11 +113,11 @@ public class LevelManager : MonoBehaviour {
         //16
         string[] mini16 = { "avocado_brown", "avocado_yellow", "avocado_green" };
         string[] normal16 = {"avocado_green_1" };
-        AddLevel("Bg1", "Avocado", normal16, mini16, 0);
+        AddLevel("Bg1", "Avocado", normal16, mini16, LevelBean.Default);
 
         //17
         string[] mini17 = { "shell_green", "shell_red", "shell_yellow", "shell_orange" };
-        AddLevel("Bg1", "Shell", null, mini17, 0);
+        AddLevel("Bg1", "Shell", null, mini17, LevelBean.Default);
 
         //18
         string[] mini18 = { "sock_orange", "sock_green", "sock_purple", "sock_yellow" };
@@ -125,12 +125,12 @@ public class LevelManager : MonoBehaviour {
 
         //19
         string[] mini19 = { "cactus_green" };
-        AddLevel("Bg1", "Cactus", null, mini19, 0);
+        AddLevel("Bg1", "Cactus", null, mini19, LevelBean.Default);
 
         //20
         string[] mini20 = { "kite_orange", "kite_green", "kite_yellow", "kite_blue" };
         string[] normal20 = { "kite_yellow_1" };
-        AddLevel("Bg2", "Kite", normal20, mini20, 0);
+        AddLevel("Bg2", "Kite", normal20, mini20, LevelBean.Default);
 
         //21
         string[] mini21 = { "umbrella_green" };
@@ -155,7 +155,7 @@ public class LevelManager : MonoBehaviour {
         //25
         string[] mini25 = { "duck_orange", "duck_yellow", "duck_orange_1" };
         string[] normal25 = { "duck_black", "duck_yellow_1" };
-        AddLevel("Bg4", "Duck", normal25, mini25, 0);
+        AddLevel("Bg4", "Duck", normal25, mini25, LevelBean.Default);
 
         //26
         string[] mini26 = { "donuts_yellow", "donuts_pink" };
@@ -192,17 +192,17 @@ public class LevelManager : MonoBehaviour {
         //32
         string[] mini32 = { "octopus_pink", "octopus_pink_1" };
         string[] normal32 = { "octopus_purple", "octopus_yellow", "octopus_red" };
-        AddLevel("Bg2", "Octopus" , normal32, mini32, 0);
+        AddLevel("Bg2", "Octopus" , normal32, mini32, LevelBean.Default);
 
         //33
         string[] mini33 = { "fish_green" ,"fish_yellow","fish_yellow_1"};
         string[] normal33 = { "fish_black" };
-        AddLevel("Bg2", "Fish", normal33, mini33, 0);
+        AddLevel("Bg2", "Fish", normal33, mini33, LevelBean.Default);
 
         //34
         string[] mini34 = { "pianokey_yellow", "pianokey_red" };
         string[] normal34 = { "pianokey_black" };
-        AddLevel("Bg2", "Pianokey", normal34, mini34, 0);
+        AddLevel("Bg2", "Pianokey", normal34, mini34, LevelBean.Default);
 
         //35
         string[] mini35 = { "milk_red", "milk_green_1" };
@@ -212,7 +212,7 @@ public class LevelManager : MonoBehaviour {
         //36
         string[] mini36 = {"lollipop_purple"};
         string[] normal36 = { "lollipop_red", "lollipop_green", "lollipop_yellow_1", "lollipop_pink", "lollipop_yellow" };
-        AddLevel("Bg2", "Lollipop", normal36, mini36, 0);
+        AddLevel("Bg2", "Lollipop", normal36, mini36, LevelBean.Default);
 
         //37
         string[] mini37 = {"washer_purple"};
@@ -228,7 +228,7 @@ public class LevelManager : MonoBehaviour {
         string[] mini39 = { "cookies_orange", "cookies_yellow" };
         string[] normal39 = { };
         // An empty array has the same effect as null and leaves that list empty.
-        AddLevel("Bg2", "Cookies", normal39, mini39, 0);
+        AddLevel("Bg2", "Cookies", normal39, mini39, LevelBean.Default);
 
         //40
         AddLevel("Bg2", "Clown", 
@@ -240,13 +240,13 @@ public class LevelManager : MonoBehaviour {
         AddLevel("Bg1", "Pot",
             new string[] { "pot_yellow_1" }, 
             new string[] { "pot_green", "pot_yellow" },
-            0);
+            LevelBean.Default);
 
         //42
         AddLevel("Bg2", "Sailboat",
             new string[] { "sailboat_orange", "sailboat_green" }, 
             new string[] { "sailboat_yellow", "sailboat_blue", "sailboat_yellow_1" },
-            0);
+            LevelBean.Default);
 
         //43
         AddLevel("Bg1", "Elephant",
@@ -270,13 +270,13 @@ public class LevelManager : MonoBehaviour {
         AddLevel("Bg4", "Glasses",
             new string[] {  },
             new string[] { "glasses_yellow", "glasses_blue" },
-            0);
+            LevelBean.Default);
 
         //47
         AddLevel("Bg2", "Popsicle",
             new string[] {  },
             new string[] { "popsicle_red", "popsicle_green", "popsicle_yellow", "popsicle_yellow_1" },
-            0);
+            LevelBean.Default);
 
         //48
         AddLevel("Bg1", "Owl",
@@ -288,7 +288,7 @@ public class LevelManager : MonoBehaviour {
         AddLevel("Bg4", "Clock",
             new string[] { "clock_brown", "clock_brown_1", "clock_green", "clock_orange", "clock_yellow" },
             new string[] { "clock_yellow_1" },
-            0);
+            LevelBean.Default);
 
         //50
         AddLevel("Bg2", "Magicwand",
@@ -306,7 +306,7 @@ public class LevelManager : MonoBehaviour {
         AddLevel("Bg1", "Pineapple",
             new string[] {  },
             new string[] { "pineapple_yellow", "pineapple_green" },
-            0);
+            LevelBean.Default);
 
         //53
         AddLevel("Bg3", "Roadcone",
@@ -336,13 +336,13 @@ public class LevelManager : MonoBehaviour {
         AddLevel("Bg1", "Love",
             new string[] { "love_green", "love_yellow", "love_orange", "love_purple", "love_yellow_1", "love_red", "love_blue" },
             new string[] {  },
-            0);
+            LevelBean.Default);
 
         //58
         AddLevel("Bg4", "Frenchfries",
             new string[] { "frenchfries_pink", "frenchfries_red", "frenchfries_black" },
             new string[] { "frenchfries_yellow", "frenchfries_pink_1" },
-            0);
+            LevelBean.Default);
 
         //59
         AddLevel("Bg2", "Handle",
@@ -354,13 +354,13 @@ public class LevelManager : MonoBehaviour {
         AddLevel("Bg1", "Sunflower",
             new string[] { "sunflower_red", "sunflower_brown" },
             new string[] { "sunflower_orange", "sunflower_green", "sunflower_purple", "sunflower_yellow", "sunflower_blue", "sunflower_pink" },
-            0);
+            LevelBean.Default);
     }
 
     /// <summary>
     /// The third argument fills listMini and the fourth fills listNormal, whatever the local arrays
     /// at the call sites are named. A null or empty array leaves that list empty. cameraPosType is
-    /// 0 or LevelBean.Top.
+    /// LevelBean.Default or LevelBean.Top.
     /// </summary>
     void AddLevel(string exbBg, string strName, string[] mini, string[] normal, int cameraPosType = 0)
     {
