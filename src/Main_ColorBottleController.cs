@@ -44,7 +44,7 @@ public class Main_ColorBottleController : MonoBehaviour
             var mtRenderer = parts[1].GetComponent<Renderer>();
             mtRenderer.sortingOrder = 0;
             mtRenderer.material.shader = Shader.Find("Unlit/Color");
-            parts[1].GetComponent<Transform>().localScale = new Vector3(0.1f, 0.1f, 0.1f);
+            parts[1].transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
         }
 
         // The first system is invisible (alpha 0) and short-lived, hitting only the Liquid layer;
