@@ -180,22 +180,16 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         MinMaxGradient m_startColor = new Color(1, 1, 1);
-        float m_startLifetime = 5;
-        float m_simulationSpeed = 1;
         bool m_bEmission = true;
         bool m_bCollision;
         int m_collidesWith = -1;
-        bool m_bTrigger;
-        float m_radiusScale = 1;
-        ParticleSystemOverlapAction m_inside;
-        ParticleSystemOverlapAction m_enter;
         internal bool m_bHit;
         internal Vector3 m_hitPoint;
 
         public MainModule main { get { return new MainModule(this); } }
         public EmissionModule emission { get { return new EmissionModule(this); } }
         public CollisionModule collision { get { return new CollisionModule(this); } }
-        public TriggerModule trigger { get { return new TriggerModule(this); } }
+        public TriggerModule trigger { get { return new TriggerModule(); } }
         internal bool Emits { get { return m_bEmission && m_bCollision; } }
         internal int Mask { get { return m_collidesWith; } }
 
@@ -225,8 +219,9 @@ namespace UnityEngine
             ParticleSystem m_ps;
             internal MainModule(ParticleSystem ps) { m_ps = ps; }
             public MinMaxGradient startColor { get { return m_ps.m_startColor; } set { m_ps.m_startColor = value; } }
-            public float startLifetime { get { return m_ps.m_startLifetime; } set { m_ps.m_startLifetime = value; } }
-            public float simulationSpeed { get { return m_ps.m_simulationSpeed; } set { m_ps.m_simulationSpeed = value; } }
+            // Lifetime and speed are not modelled: a particle hits within its frame.
+            public float startLifetime { set { } }
+            public float simulationSpeed { set { } }
         }
 
         public struct EmissionModule
@@ -244,14 +239,15 @@ namespace UnityEngine
             public int collidesWith { get { return m_ps.m_collidesWith; } set { m_ps.m_collidesWith = value; } }
         }
 
+        /// <summary>
+        /// Not modelled: hits reach Main_Liquid through the collision module's OnParticleCollision.
+        /// </summary>
         public struct TriggerModule
         {
-            ParticleSystem m_ps;
-            internal TriggerModule(ParticleSystem ps) { m_ps = ps; }
-            public bool enabled { get { return m_ps.m_bTrigger; } set { m_ps.m_bTrigger = value; } }
-            public float radiusScale { get { return m_ps.m_radiusScale; } set { m_ps.m_radiusScale = value; } }
-            public ParticleSystemOverlapAction inside { get { return m_ps.m_inside; } set { m_ps.m_inside = value; } }
-            public ParticleSystemOverlapAction enter { get { return m_ps.m_enter; } set { m_ps.m_enter = value; } }
+            public bool enabled { set { } }
+            public float radiusScale { set { } }
+            public ParticleSystemOverlapAction inside { set { } }
+            public ParticleSystemOverlapAction enter { set { } }
             public void SetCollider(int index, Component collider) { }
         }
     }
